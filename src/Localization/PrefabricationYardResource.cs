@@ -1,0 +1,5 @@
+namespace Zalvotia.Ics.PrefabricationYard.Localization;
+
+public class PrefabricationYardResource
+{
+}
