@@ -134,6 +134,8 @@ public sealed class PrefabricationYardTests : IAsyncLifetime
         var listed = Assert.Single((await Pedestals.GetListAsync(new() { Filter = "P2" })).Items);
         Assert.Equal(("G", "Beams"), (listed.GroupName, listed.ProductionTypeName));
         Assert.Equal([[3, 4]], listed.PolygonData!);
+        Assert.Single((await Pedestals.GetAllListAsync(group.YardId)).Items);
+        Assert.Empty((await Pedestals.GetAllListAsync(Guid.NewGuid())).Items);
 
         await Pedestals.DeleteAsync(id);
         Assert.Empty((await Pedestals.GetAllListAsync(null)).Items);

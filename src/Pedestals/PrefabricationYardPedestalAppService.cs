@@ -102,7 +102,8 @@ namespace Zalvotia.Ics.PrefabricationYard.Pedestals
         public virtual async Task<ListResultDto<PrefabricationYardPedestalDto>> GetAllListAsync(Guid? yardId)
         {
             var query = await _repository.GetQueryableAsync();
-            // Every pedestal is returned, unsorted and unfiltered.
+            // Unsorted; with a yard id only that yard's pedestals are returned, else every pedestal.
+            query = query.WhereIf(yardId.HasValue, x => x.YardId == yardId);
             var result = await _repository.AsyncExecuter.ToListAsync(query);
             return new ListResultDto<PrefabricationYardPedestalDto>(await MapToGetListOutputDtosAsync(result));
         }
