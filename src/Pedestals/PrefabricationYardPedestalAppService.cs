@@ -79,7 +79,7 @@ namespace Zalvotia.Ics.PrefabricationYard.Pedestals
             // All groups and production types are loaded once for the whole list and matched in
             // memory. This avoids one lookup per pedestal.
             var pedestalGroups = await _pedestalGroupRepository.GetListAsync();
-            var productionType = await _productionTypeRepository.GetListAsync();
+            var productionTypes = await _productionTypeRepository.GetListAsync();
             var result = ObjectMapper.Map<List<PrefabricationYardPedestal>, List<PrefabricationYardPedestalDto>>(entities);
             foreach (var dto in result)
             {
@@ -90,10 +90,10 @@ namespace Zalvotia.Ics.PrefabricationYard.Pedestals
                 {
                     dto.GroupName = pedestalGroup.Name;
                 }
-                var productionTypeDto = productionType.FirstOrDefault(d => d.Id == dto.ProductionTypeId);
-                if (productionTypeDto != null)
+                var productionType = productionTypes.FirstOrDefault(d => d.Id == dto.ProductionTypeId);
+                if (productionType != null)
                 {
-                    dto.ProductionTypeName = productionTypeDto.Name;
+                    dto.ProductionTypeName = productionType.Name;
                 }
             }
             return result;
