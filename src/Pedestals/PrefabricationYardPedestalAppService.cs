@@ -115,7 +115,7 @@ namespace Zalvotia.Ics.PrefabricationYard.Pedestals
             {
                 // With an id, the pedestal with that id is returned whatever its state, along with
                 // every free pedestal, so one already in use stays in the list.
-                query = query.WhereIf(id.HasValue, x => x.Id == id || x.State == PrefabricationYardPedestalState.Free);
+                query = query.Where(x => x.Id == id || x.State == PrefabricationYardPedestalState.Free);
             }
             else
             {
