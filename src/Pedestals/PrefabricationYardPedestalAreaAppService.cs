@@ -64,7 +64,7 @@ namespace Zalvotia.Ics.PrefabricationYard.Pedestals
         protected override async Task<PrefabricationYardPedestalAreaDto> MapToGetOutputDtoAsync(PrefabricationYardPedestalArea entity)
         {
             var dto = await base.MapToGetOutputDtoAsync(entity);
-            // 查询 PrefabricationYardInfo 并赋值 YardName
+            // Look up the PrefabricationYardInfo and set YardName
             var yardInfo = await _yardInfoRepository.FirstOrDefaultAsync(_ => _.Id == dto.YardId);
             if (yardInfo != null)
                 dto.YardName = yardInfo.Name;

@@ -44,7 +44,7 @@ public class PrefabricationYardStorageAppService
     {
         var dto = await base.MapToGetOutputDtoAsync(entity);
 
-        // Buscar el nombre del patio
+        // Look up the yard's name
         var yard = await _yardInfoRepository.GetAsync(dto.YardId);
         dto.YardName = yard.Name;
 
